@@ -33,14 +33,9 @@ namespace Talmevel.ZoomLib.Clients
             return GetAsync<SessionRecording>($"meetings/{Uri.EscapeDataString(recordingId)}/recordings");
         }
 
-        /// <summary>
-        /// On failure the participant list is empty rather than null, so the host stands as the
-        /// lone participant.
-        /// </summary>
-        public async Task<(bool, ParticipantInfo)> GetParticipantsForMeetingAsync(string meetingId)
+        public Task<(bool, ParticipantInfo)> GetParticipantsForMeetingAsync(string meetingId)
         {
-            var result = await GetAsync<ParticipantInfo>($"past_meetings/{Uri.EscapeDataString(meetingId)}/participants");
-            return result.Item1 ? result : (false, new ParticipantInfo { participants = new List<Participant>() });
+            return GetAsync<ParticipantInfo>($"past_meetings/{Uri.EscapeDataString(meetingId)}/participants");
         }
 
         /// <summary>

@@ -177,13 +177,13 @@ namespace Talmevel.ZoomLib.Manager
         /// <summary>
         /// Gets the participants info
         /// </summary>
-        /// <param name="response">The response.</param>
+        /// <param name="response">The response, null when the participants request failed.</param>
         /// <param name="userData">The user data.</param>
         /// <returns>Dictionary of user name to user email</returns>
         private Dictionary<string, string> GetParticipantsInfo(ParticipantInfo response, Dictionary<string, UserInfo> userData)
         {
             var profiles = new Dictionary<string, string>();
-            foreach (var participant in response.participants)
+            foreach (var participant in response?.participants ?? new List<Participant>())
             {
                 // Keyed by display name, so two participants with the same name collapse into one
                 // entry and the later one wins. Guests without an id, or ids with no fetched user,
