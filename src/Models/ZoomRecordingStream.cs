@@ -27,7 +27,6 @@ namespace Talmevel.ZoomLib.Models
         /// <returns></returns>
         public static List<ZoomRecordingStream> ConvertZoomRecordingToStreams(Dictionary<Guid, Models.RecordingFile> recordingsByStream)
         {
-            List<ZoomRecordingStream> recordingStreams = new List<ZoomRecordingStream>();
             // One stream per dictionary entry; RecordingType.Value throws if a recording file has
             // no type.
             return recordingsByStream.Select(r => new ZoomRecordingStream()
