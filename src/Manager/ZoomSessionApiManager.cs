@@ -341,25 +341,25 @@ namespace Talmevel.ZoomLib.Manager
         /// <returns>List of user info</returns>
         private async Task<Dictionary<string, UserInfo>> GetUserDataAsync((bool, SessionRecording) recordingDetailsResponse, (bool, ParticipantInfo) meetingParticipants)
         {
-            List<string> userStrings = new List<string>();
+            List<string> userIds = new List<string>();
             //If we have a participant list, use that to get users (will be empty if meeting was recorded without starting)
             if (meetingParticipants.Item1)
             {
                 //Only records with Ids
-                userStrings.AddRange(meetingParticipants.Item2.participants.Where(x => !string.IsNullOrWhiteSpace(x.id)).Select(x => x.id));
+                userIds.AddRange(meetingParticipants.Item2.participants.Where(x => !string.IsNullOrWhiteSpace(x.id)).Select(x => x.id));
             }
 
             //If no participants were found with Id, we should use the host, because there was no recording.
-            if (!userStrings.Any() && recordingDetailsResponse.Item1)
+            if (!userIds.Any() && recordingDetailsResponse.Item1)
             {
                 // A meeting recorded without participants with ids still needs one user, so the
                 // host is looked up alone. This keeps the description and the host email
                 // resolvable.
-                userStrings.Add(recordingDetailsResponse.Item2.host_id);
+                userIds.Add(recordingDetailsResponse.Item2.host_id);
             }
 
             //Attempt to find the participants
-            return await zoomApiClient.GetUsersInfoAsync(userStrings);
+            return await zoomApiClient.GetUsersInfoAsync(userIds);
         }
 
         /// <summary>
