@@ -305,14 +305,14 @@ namespace Talmevel.ZoomLib.Manager
         /// Gets the host user info.
         /// </summary>
         /// <param name="recordingInfoResponse">The recording info response.</param>
-        /// <param name="userInfoList">The user info list.</param>
+        /// <param name="userData">The user data.</param>
         /// <returns>UserInfo object that contains the host information.</returns>
-        private async Task<UserInfo> GetHostUserInfoAsync((bool, SessionRecording) recordingInfoResponse, Dictionary<string, UserInfo> userInfoList)
+        private async Task<UserInfo> GetHostUserInfoAsync((bool, SessionRecording) recordingInfoResponse, Dictionary<string, UserInfo> userData)
         {
             var hostId = recordingInfoResponse.Item2.host_id;
             // Host info is fetched from the API only when the host was not already among the
             // participants looked up. That avoids a second request for the same user.
-            if (!userInfoList.TryGetValue(hostId, out var userInfo))
+            if (!userData.TryGetValue(hostId, out var userInfo))
             {
                 //Get the profile for the meeting host first
                 var hostResponse = await zoomApiClient.GetUserInfoAsync(hostId);
